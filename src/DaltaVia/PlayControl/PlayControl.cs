@@ -95,7 +95,7 @@ namespace DaltaVia.PlayControl
 		/// </summary>
 		void Start ()
 		{
-			SetPlayLists("[{\"title\":\"视频1\",\"url\":\"http://media.demo-host.example/5a130450b8df7fc10493449e917efe46.mp4\"},{\"title\":\"视频2\",\"url\":\"http://media.demo-host.example/350f6ba182a58347a093c508e0e2d9b2.mp4\"}]{\"title\":\"视频3\",\"url\":\"http://files.demo-host.example/e1868a3324d5387dfc3cacabd7b9a61f.mp4\"}]");
+			SetPlayLists("[{\"title\":\"视频1\",\"url\":\"http://media.demo-host.example/5a130450b8df7fc10493449e917efe46.mp4\"},{\"title\":\"视频2\",\"url\":\"http://media.demo-host.example/350f6ba182a58347a093c508e0e2d9b2.mp4\"},{\"title\":\"视频3\",\"url\":\"http://files.demo-host.example/e1868a3324d5387dfc3cacabd7b9a61f.mp4\"}]");
 			slider = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Slider").GetComponent<Slider> ();
 			bofangqiCanvas = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/").gameObject;
 			volumeGroup = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group").gameObject;
