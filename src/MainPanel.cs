@@ -118,10 +118,9 @@ public abstract class MainPanel : BasePanel {
                 Singleton<PlayService>.Instance.GetDurationMs() > 0f) {
 
                 float time = Singleton<PlayService>.Instance.GetCurrentTimeMs();
-                // This is a 0..1 fraction, while the slider holds 0..100; at 30 s of a 60 s clip
-                // it is 0.5 against a slider value of 50.
+                // A percent, as the slider holds 0..100; at 30 s of a 60 s clip it is 50.
                 float position = time / Singleton<PlayService>.Instance.GetDurationMs();
-                setVideoSeekSliderValue = position;
+                setVideoSeekSliderValue = position * 100;
             }
             checkNetwork();
         }).AddTo(disposables);
