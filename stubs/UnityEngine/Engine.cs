@@ -208,7 +208,7 @@ namespace UnityEngine {
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application {
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -10,9 +10,7 @@ namespace UnityEngine {
         }
     }
 
-    public struct Quaternion {
-        public float x, y, z, w;
-    }
+    public struct Quaternion {}
 
     public struct Color {
         public float r, g, b, a;
