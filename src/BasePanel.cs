@@ -86,9 +86,6 @@ public class BasePanel : MonoBehaviour {
 
     }
 
-    /// <summary>
-    /// This stays true after a task is stopped, because gazeTask is never reset to null.
-    /// </summary>
     protected bool GazeTaskRunning() {
         return gazeTask != null;
     }
@@ -97,6 +94,7 @@ public class BasePanel : MonoBehaviour {
         // end current gaze timer
         if (gazeTask != null) {
             gazeTask.Stop();
+            gazeTask = null;
         }
         Singleton<GazeService>.Instance.EndGaze();
     }

@@ -82,6 +82,11 @@ public class GazePlayerTests : SceneTest {
         Assert.Equal("视频2", Title);
         Run("send PlayControl OnPrevTrigger", "wait 5");
         Assert.Equal(Control.C.playLists[0], Media.m_VideoPath);
+        // Paused, the next video still plays and shows so.
+        Run("send PlayControl OnPlayTrigger", "wait 1", "send PlayControl OnNextTrigger", "wait 5");
+        Assert.True(variable.isPlay);
+        Assert.True(Get<Image>(Panel + "Button-pause").enabled);
+        Assert.False(Get<Image>(Panel + "Button-begin").enabled);
     }
 
     [Fact]
@@ -110,6 +115,8 @@ public class GazePlayerTests : SceneTest {
         Assert.Equal(Color.red, Get<Button>(Volume + "3").colors.normalColor);
         Assert.Equal(Color.white, Get<Button>(Volume + "4").colors.normalColor);
         Assert.Equal(0.3f, Media.GetVolume(), 3);
+        Assert.NotEqual(0f, Get<Button>(Volume + "3").colors.highlightedColor.a);
+        Assert.NotEqual(0f, Get<Button>(Volume + "4").colors.pressedColor.a);
         Run("send PlayControl OnAudioTrigger", "wait 1");
         Assert.False(Get<Canvas>(Panel + "Volume-group").enabled);
     }
@@ -180,6 +187,8 @@ public class GazePlayerTests : SceneTest {
         Assert.Equal(Control.C.playLists[1], Media.m_VideoPath);
         Assert.Equal("视频2", Get<Text>("/FullPlayCanvas/text-title").text);
         Assert.Equal(new[] { "setPlayIndex(1)", "playEvent()", "isCollect()" }, Calls());
+        Assert.True(variable.isPlay);
+        Assert.True(Get<Image>("/FullPlayCanvas/Button-pause").enabled);
         Run("wait 0.5", "send PlayControl OnVideoSliderDown", "slide /FullPlayCanvas/Slider 0.5", "send PlayControl OnVideoSeekSlider", "send PlayControl OnVideoSliderUp");
         Assert.Equal(30000f, Media.GetCurrentTimeMs());
         Assert.True(Media.IsPlaying());

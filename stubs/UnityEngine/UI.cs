@@ -26,10 +26,17 @@ namespace UnityEngine.UI {
     public struct ColorBlock {
         public Color normalColor, highlightedColor, pressedColor, disabledColor;
         public float colorMultiplier;
+
+        // Unity's starting colours: a button stays visible in every state.
+        public static ColorBlock defaultColorBlock => new ColorBlock {
+            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f),
+            pressedColor = new Color(0.78f, 0.78f, 0.78f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
+            colorMultiplier = 1
+        };
     }
 
     public class Button : UIBehaviour {
-        public ColorBlock colors = new ColorBlock { normalColor = Color.white, colorMultiplier = 1 };
+        public ColorBlock colors = ColorBlock.defaultColorBlock;
 
         public override string ToString() {
             return $"{base.ToString()} normal {colors.normalColor}";

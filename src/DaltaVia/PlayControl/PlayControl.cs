@@ -105,7 +105,7 @@ namespace DaltaVia.PlayControl
 			initBar_x =bar.transform.position.x;
 			initBar_y =bar.transform.position.y;
 			initBar_z =bar.transform.position.z;
-			myColor= new ColorBlock();
+			myColor= ColorBlock.defaultColorBlock;
 			gvr =GameObject.Find("/GvrHead/Camera/GvrReticle/").gameObject;
 			gvrHead =GameObject.Find("/GvrHead").gameObject;
 
@@ -464,6 +464,9 @@ namespace DaltaVia.PlayControl
 		public void mask(){
 			variable.Sphere.SetActive (false);
 			srcMedia.Play ();
+			variable.isPlay = true;
+			begin.GetComponent<Image> ().enabled = false;
+			pause.GetComponent<Image> ().enabled = true;
 		}
 		//获取视频时间
 		public void UpdateTotalTime(Text text){
@@ -630,7 +633,7 @@ namespace DaltaVia.PlayControl
 			title.text= titleString;
 			if (flag) {
 				title.fontSize = 7;
-				title.color=new Color (195, 195, 195);
+				title.color=new Color (195/255f, 195/255f, 195/255f);
 			} else {
 				title.fontSize = 11;
 				title.color=new Color (255, 255, 255);
@@ -756,6 +759,9 @@ namespace DaltaVia.PlayControl
 
 				playFlag = true;
 				srcMedia.OpenVideoFromFile (MediaPlayer.FileLocation.AbsolutePathOrURL, C.playLists [num + 1], true);
+				variable.isPlay = true;
+				beginFull.GetComponent<Image> ().enabled = false;
+				pauseFull.GetComponent<Image> ().enabled = true;
 				if (C.playFlagLists [num + 1] == "LOCAL") {
 					likeFull.SetActive (false);
 					shareFull.SetActive (false);
@@ -789,6 +795,9 @@ namespace DaltaVia.PlayControl
 				titleText=C.playTitleLists [num - 1];
 				playFlag = true;
 				srcMedia.OpenVideoFromFile (MediaPlayer.FileLocation.AbsolutePathOrURL, C.playLists [num - 1], true);
+				variable.isPlay = true;
+				beginFull.GetComponent<Image> ().enabled = false;
+				pauseFull.GetComponent<Image> ().enabled = true;
 				if (C.playFlagLists [num - 1] == "LOCAL") {
 					likeFull.SetActive (false);
 					shareFull.SetActive (false);
