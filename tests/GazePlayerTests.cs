@@ -19,7 +19,7 @@ public class GazePlayerTests : SceneTest {
     static string Title => Get<Text>("/PlayControllerCanvas/text-title").text;
 
     [Fact]
-    public void G1_StartPlaysTheFirstOfThreeBuiltInVideos() {
+    public void StartPlaysTheFirstOfThreeBuiltInVideos() {
         Run("wait 1");
         Assert.Equal(new[] { "视频1", "视频2", "视频3" }, Control.C.playTitleLists);
         Assert.Equal(Control.C.playLists[0], Media.m_VideoPath);
@@ -34,7 +34,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G2_HostListMarksLocalEntriesAndPlaysByIndex() {
+    public void HostListMarksLocalEntriesAndPlaysByIndex() {
         Run("wait 0.1", TwoVideos);
         Assert.Equal(new[] { "URL", "LOCAL" }, Control.C.playFlagLists);
         Assert.Equal("http://x/a.mp4", Media.m_VideoPath);
@@ -45,14 +45,14 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G2_PlayByIndexWithNoNumberPlaysTheFirst() {
+    public void PlayByIndexWithNoNumberPlaysTheFirst() {
         Run("wait 0.1", TwoVideos, "send PlayControl PlayByIndex 1", "send PlayControl PlayByIndex one");
         Assert.Equal("http://x/a.mp4", Media.m_VideoPath);
         Assert.Equal("a", Control.titleText);
     }
 
     [Fact]
-    public void G3_DwellOnPlayTogglesPlaybackAndIcons() {
+    public void DwellOnPlayTogglesPlaybackAndIcons() {
         Run("wait 0.1", "send PlayControl OnPlayTrigger", "wait 1");
         Assert.False(Media.IsPlaying());
         Assert.True(Get<Image>(Panel + "Button-begin").enabled);
@@ -63,14 +63,14 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G3_LosingFocusBeforeTheSecondCancelsTheDwell() {
+    public void LosingFocusBeforeTheSecondCancelsTheDwell() {
         Run("wait 0.1", "send PlayControl OnPlayTrigger", "wait 0.5", "send PlayControl OnLoseFocusTrigger", "wait 1");
         Assert.True(Media.IsPlaying());
         Assert.Equal(0f, Get<Image>("/Bar/Image-bar").fillAmount);
     }
 
     [Fact]
-    public void G4_NextOpensBehindTheSphereWhichGoesAfterFourSeconds() {
+    public void NextOpensBehindTheSphereWhichGoesAfterFourSeconds() {
         Run("wait 0.1", "send PlayControl OnNextTrigger", "wait 1.1");
         Assert.Equal(Control.C.playLists[1], Media.m_VideoPath);
         Assert.False(Media.IsPlaying());
@@ -90,7 +90,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G4_ButtonsGreyAtTheEndsAndNothingOpens() {
+    public void ButtonsGreyAtTheEndsAndNothingOpens() {
         Run("wait 0.1", "send PlayControl OnPrevTrigger", "wait 1");
         Assert.Equal(Color.gray, Get<Image>(Panel + "Button-previous").color);
         Assert.Equal(Control.C.playLists[0], Media.m_VideoPath);
@@ -100,7 +100,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G4_AnUnknownPathCountsAsTheFirstVideo() {
+    public void AnUnknownPathCountsAsTheFirstVideo() {
         Run("wait 0.1");
         Media.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, "http://elsewhere/c.mp4", true);
         Run("send PlayControl OnNextTrigger", "wait 1");
@@ -108,7 +108,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G5_AudioShowsTheVolumeGroupAndSetVolumeColoursAndSets() {
+    public void AudioShowsTheVolumeGroupAndSetVolumeColoursAndSets() {
         Run("wait 0.1", "send PlayControl OnAudioTrigger", "wait 1");
         Assert.True(Get<Canvas>(Panel + "Volume-group").enabled);
         Run("send PlayControl OnSetVolumeTrigger 3");
@@ -122,7 +122,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G5_VolumeOneMeansMute() {
+    public void VolumeOneMeansMute() {
         Run("wait 0.1", "send PlayControl OnSetVolumeTrigger 1");
         Assert.Equal(0f, Media.GetVolume());
         Assert.Equal(0, variable.volumeNum);
@@ -130,13 +130,13 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G6_TimeBlockSeeksToItsElevenths() {
+    public void TimeBlockSeeksToItsElevenths() {
         Run("wait 0.1", "send PlayControl OnTimeBlock 5", "wait 1");
         Assert.Equal(5f / 11 * MediaPlayer.clipLengthMs, Media.GetCurrentTimeMs(), 0);
     }
 
     [Fact]
-    public void G7_ControlPanelTogglesAndHidesFiveSecondsAfterExit() {
+    public void ControlPanelTogglesAndHidesFiveSecondsAfterExit() {
         Canvas canvas = Get<Canvas>(Panel);
         Run("wait 0.1", "send PlayControl OnPlayControlCanvasExit", "wait 4", "send PlayControl OnPlayControlCanvasEnter", "wait 2");
         Assert.True(canvas.enabled);
@@ -149,13 +149,13 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G8_ExitReachesTheHostsBack() {
+    public void ExitReachesTheHostsBack() {
         Run("wait 0.1", "send PlayControl OnExitTrigger", "wait 1");
         Assert.Contains("onBackPressed()", Calls());
     }
 
     [Fact]
-    public void G9_NoNetworkWarnsInTheTitleOrTheFullScreenLoadingText() {
+    public void NoNetworkWarnsInTheTitleOrTheFullScreenLoadingText() {
         Run("wait 0.1", "net off", "wait 0.1");
         Assert.Equal("当网络不可用,请检查网络!", Title);
         Run("tap 10 10", "wait 0.1");
@@ -163,7 +163,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G10_TapOnTheSwitchGoesFullScreenAndBack() {
+    public void TapOnTheSwitchGoesFullScreenAndBack() {
         GvrViewer viewer = Get<GvrViewer>("/GvrViewerMain");
         Run("wait 0.1", "tap 500 500", "wait 0.1");
         Assert.False(Active("/FullPlayCanvas"));
@@ -179,7 +179,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G11_FullScreenPlayNextAndScrub() {
+    public void FullScreenPlayNextAndScrub() {
         Run("wait 0.1", "send PlayControl OnSwitchFull", "send PlayControl OnPlayFull");
         Assert.False(Media.IsPlaying());
         Calls();
@@ -199,7 +199,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G12_LikeAndShareTellTheHostAndTheHostColoursLike() {
+    public void LikeAndShareTellTheHostAndTheHostColoursLike() {
         Run("wait 0.1", "send PlayControl OnSwitchFull", "send PlayControl OnLikeFull", "send PlayControl OnShareFull");
         Assert.Equal(new[] { "setPlayIndex(0)", "collect()", "setPlayIndex(0)", "share()" }, Calls());
         Run("send PlayControl LikeImageColorRed");
@@ -209,7 +209,7 @@ public class GazePlayerTests : SceneTest {
     }
 
     [Fact]
-    public void G13_BackKeyQuitsAndLLogs() {
+    public void BackKeyQuitsAndLLogs() {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);

@@ -21,7 +21,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P1_PlayListPlaysTheFirstVideoAndTheLabelsFollow() {
+    public void PlayListPlaysTheFirstVideoAndTheLabelsFollow() {
         Run(ThreeVideos, "wait 1");
         Assert.Equal("http://a/1.mp4", Media.m_VideoPath);
         Assert.True(Media.IsPlaying());
@@ -32,7 +32,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P2_ClicksToggleAndMoveWithTheComingTitle() {
+    public void ClicksToggleAndMoveWithTheComingTitle() {
         Run(ThreeVideos, "wait 0.5", "click " + Normal + "btnPlayOrPause");
         Assert.Equal("play", Icon(Normal + "btnPlayOrPause"));
         Run("wait 0.1");
@@ -48,7 +48,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P2_PrevAtTheFirstAndNextAtTheLastStayPut() {
+    public void PrevAtTheFirstAndNextAtTheLastStayPut() {
         Run(ThreeVideos, "wait 0.2", "click " + Normal + "btnPrev", "wait 0.1");
         Assert.Equal("one", Text(Normal + "textTitle"));
         Assert.Equal("http://a/1.mp4", Media.m_VideoPath);
@@ -58,20 +58,20 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P3_ScrubPausesSeeksToThePercentAndPlaysAgain() {
+    public void ScrubPausesSeeksToThePercentAndPlaysAgain() {
         Run(ThreeVideos, "wait 1", "slide " + Normal + "sldPlayProgress 50");
         Assert.Equal(30000f, Media.GetCurrentTimeMs());
         Assert.True(Media.IsPlaying());
     }
 
     [Fact]
-    public void P4_ExitAndTitleReachTheHostsBack() {
+    public void ExitAndTitleReachTheHostsBack() {
         Run(ThreeVideos, "wait 0.2", "click " + Normal + "btnExit", "click " + Normal + "textTitle");
         Assert.Equal(new[] { "onBackPressed()", "onBackPressed()" }, Calls());
     }
 
     [Fact]
-    public void P5_LikeShareAndTheHostsColourAndTitle() {
+    public void LikeShareAndTheHostsColourAndTitle() {
         Run(ThreeVideos, "wait 0.2", "click " + Normal + "btnLike", "click " + Normal + "btnShare");
         Assert.Equal(new[] { "setPlayIndex(http://a/1.mp4)", "collect()", "setPlayIndex(http://a/1.mp4)", "share()" }, Calls());
         Run("send normalMainPanel LikeImageColorRed");
@@ -82,7 +82,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P6_TapTogglesThePanelWhichHidesAfterThreeSecondsUnlessPointedAt() {
+    public void TapTogglesThePanelWhichHidesAfterThreeSecondsUnlessPointedAt() {
         Run(ThreeVideos, "wait 0.2", "tap 5 5", "wait 0.1");
         Assert.False(Shown("normalMainPanel"));
         Run("tap 5 5", "wait 0.1", "enter " + Normal + "btnNext", "wait 3");
@@ -92,7 +92,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P6_TapOnAButtonOrWhileThePromptShowsTogglesNothing() {
+    public void TapOnAButtonOrWhileThePromptShowsTogglesNothing() {
         Run(ThreeVideos, "wait 0.2", "click " + Normal + "btnLike", "wait 0.1");
         Assert.True(Shown("normalMainPanel"));
         Run("click " + Normal + "btnFullToVR", "tap 5 5", "wait 0.1");
@@ -101,7 +101,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P6_WithoutGyroscopeTheDragHintShowsThreeSeconds() {
+    public void WithoutGyroscopeTheDragHintShowsThreeSeconds() {
         Run("gyro off", ThreeVideos, "wait 0.2");
         Assert.True(Active(Normal + "dragWatch"));
         Assert.False(Active(Normal + "btnFullToVR"));
@@ -110,7 +110,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P7_NoNetworkWarnsInTheLoadingText() {
+    public void NoNetworkWarnsInTheLoadingText() {
         Run(ThreeVideos, "net off", "wait 0.1");
         Assert.Equal("请检查网络!", Text(Normal + "textLoading"));
         Run("net on", "wait 0.1");
@@ -118,7 +118,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P8_FullToVRPausesPromptsThenEntersVR() {
+    public void FullToVRPausesPromptsThenEntersVR() {
         Run(ThreeVideos, "wait 0.1", "click " + Normal + "btnFullToVR", "wait 0.1");
         Assert.False(Media.IsPlaying());
         Assert.True(Shown("prompt"));
@@ -132,7 +132,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P9_GazeOrTriggerRunsEachControl() {
+    public void GazeOrTriggerRunsEachControl() {
         ToVR();
         Run("enter " + VR + "btnPlayOrPause", "wait 1", "exit " + VR + "btnPlayOrPause");
         Assert.True(Media.IsPlaying());
@@ -150,7 +150,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P9_AGazeThatLeavesBeforeTheDwellFiresNothing() {
+    public void AGazeThatLeavesBeforeTheDwellFiresNothing() {
         ToVR();
         Run("enter " + VR + "btnPlayOrPause", "wait 0.5", "exit " + VR + "btnPlayOrPause", "wait 1");
         Assert.False(Media.IsPlaying());
@@ -158,7 +158,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P10_VRExitAndBackToFullScreen() {
+    public void VRExitAndBackToFullScreen() {
         ToVR();
         Run("click " + VR + "btnExit", "wait 0.1");
         Assert.Contains("onBackPressed()", Calls());
@@ -169,7 +169,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P11_VRPanelsHideOnTheirTimersAndATapShowsThem() {
+    public void VRPanelsHideOnTheirTimersAndATapShowsThem() {
         ToVR();
         Run("tap 5 5", "wait 3");
         Assert.False(Shown("vrMainPanel"));
@@ -182,7 +182,7 @@ public class PanelPlayerTests : SceneTest {
     }
 
     [Fact]
-    public void P11_TheSystemPanelHidesOnlyAfterTheMainPanel() {
+    public void TheSystemPanelHidesOnlyAfterTheMainPanel() {
         ToVR();
         Run("tap 5 5", "wait 5", "tap 5 5", "wait 2");
         Assert.True(Shown("vrMainPanel"));
