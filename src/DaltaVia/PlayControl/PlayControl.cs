@@ -13,8 +13,8 @@ namespace DaltaVia.PlayControl
 		public GvrViewer gv;
 		GameObject bofangqiCanvas;
 		GameObject volumeGroup;
-		GameObject vodioSound;
-		GameObject vodioMute;
+		GameObject soundButton;
+		GameObject muteButton;
 		GameObject bar;
 		GameObject gvr;
 
@@ -47,10 +47,10 @@ namespace DaltaVia.PlayControl
 		bool playerPanelFlag=false;
 		bool modeSwitchFlag=true;
 		bool pubFlag=true;
-		bool isFlag=true;
+		bool panelHidden=true;
 		bool isVrFlag=true;
 		bool isLikeFlag=true;
-		bool isTime=false;
+		bool isDwelling=false;
 
 		float button_x;
 		float button_y;
@@ -61,9 +61,9 @@ namespace DaltaVia.PlayControl
 		float playerPanelCurrentTime=0.0F;
 		float pubCurrentTime=0.0F;
 		float _setVideoSeekSliderValue;
-		int totaltime;
+		int durationSeconds;
 		int totalTime=0;
-		int isFun=0;
+		int dwellAction=0;
 		int pubTime=0;
 		int playerPanelTime=0;
 		float volumeSet=1;
@@ -122,7 +122,7 @@ namespace DaltaVia.PlayControl
 			timeEnd =GameObject.Find("/PlayControllerCanvas/bofangqiCanvas/time-end").GetComponent<Text>();
 		
 			pos =GameObject.Find("/PlayControllerCanvas/buttonCanvas/Button-change").gameObject;
-			vodioSound =GameObject.Find("/PlayControllerCanvas/bofangqiCanvas/Button-sound").gameObject;
+			soundButton =GameObject.Find("/PlayControllerCanvas/bofangqiCanvas/Button-sound").gameObject;
 			exit =GameObject.Find("/PlayControllerCanvas/buttonCanvas/Button-out").gameObject;
 			buttonCanvas=GameObject.Find("/PlayControllerCanvas/buttonCanvas/").gameObject;
 			// Marks buttons 1 to 5 as set and sets the player volume to 0.5. This needs srcMedia
@@ -193,11 +193,11 @@ namespace DaltaVia.PlayControl
 				UpdateMovieTime (timeEnd);
 				UpdateTotalTime (timeStart);
 				UpdateSlider (slider);
-				// Gaze dwell: the On*Trigger methods set totalTime to 1 and isFun. Here fillAmount
+				// Gaze dwell: the On*Trigger methods set totalTime to 1 and dwellAction. Here fillAmount
 				// grows with elapsed seconds, so the bar is full after about 1 s. The next frame
-				// past 1 s resets the bar and fires call(isFun). OnLoseFocusTrigger cancels the
+				// past 1 s resets the bar and fires RunDwellAction(dwellAction). OnLoseFocusTrigger cancels the
 				// dwell.
-				if (isTime) {
+				if (isDwelling) {
 					gvr.GetComponent<MeshRenderer> ().enabled = false;
 					if (currentTime <= totalTime) {
 						currentTime = currentTime + Time.deltaTime;
@@ -205,13 +205,13 @@ namespace DaltaVia.PlayControl
 						// longer dwell would need currentTime / totalTime.
 						bar.transform.GetComponent<Image> ().fillAmount = currentTime;
 					} else {
-						isTime = false;
+						isDwelling = false;
 						totalTime = 0;
 						currentTime = 0.0f;
 						bar.transform.GetComponent<Image> ().fillAmount = 0.0f;
 						gvr.GetComponent<MeshRenderer> ().enabled = true;
 						bar.transform.position = new Vector3 (initBar_x, initBar_y, initBar_z);
-						call (isFun);
+						RunDwellAction (dwellAction);
 					}
 				}
 
@@ -276,8 +276,8 @@ namespace DaltaVia.PlayControl
 
 		}
 		//进度条回调
-		void call(int isFun){
-			switch (isFun) {
+		void RunDwellAction(int dwellAction){
+			switch (dwellAction) {
 			case 1:
 				_OnPlayPanelTrigger ();
 				break;
@@ -305,16 +305,16 @@ namespace DaltaVia.PlayControl
 		}
 		//播放器列表
 		public void SetPlayLists(string listsJson){
-			JsonData mm=JsonMapper.ToObject (listsJson);
-			C.playLists = new string[mm.Count];
-			C.playTitleLists = new string[mm.Count];
-			C.playFlagLists = new string[mm.Count];
+			JsonData lists=JsonMapper.ToObject (listsJson);
+			C.playLists = new string[lists.Count];
+			C.playTitleLists = new string[lists.Count];
+			C.playFlagLists = new string[lists.Count];
 
-			for (int i = 0; i < mm.Count; i++) {
-				C.playTitleLists [i] =mm [i]["title"].ToString();
-				C.playLists [i] = mm [i]["url"].ToString();
+			for (int i = 0; i < lists.Count; i++) {
+				C.playTitleLists [i] =lists [i]["title"].ToString();
+				C.playLists [i] = lists [i]["url"].ToString();
 
-				if (mm [i] ["url"].ToString ().IndexOf ("http") == -1) {
+				if (lists [i] ["url"].ToString ().IndexOf ("http") == -1) {
 					C.playFlagLists [i] = "LOCAL";
 				} else {
 					C.playFlagLists [i] = "URL";
@@ -343,7 +343,7 @@ namespace DaltaVia.PlayControl
 		}
 		void _OnPlayControlCanvasExit(){
 		
-			isFlag=true;
+			panelHidden=true;
 			bofangqiCanvas.transform.GetComponent<Canvas> ().enabled=false;
 
 			bofangqiCanvas.transform.GetComponent<CanvasScaler> ().enabled =false;
@@ -357,8 +357,8 @@ namespace DaltaVia.PlayControl
 		/// </summary>
 		public void OnPlayTrigger(){
 			totalTime = 1;
-			isTime = true;
-			isFun = 5;
+			isDwelling = true;
+			dwellAction = 5;
 
 			Image _begin = begin.GetComponent<Image> ();
 			Image _pause = pause.GetComponent<Image> ();
@@ -384,13 +384,13 @@ namespace DaltaVia.PlayControl
 				srcMedia.Play ();
 				variable.isPlay = true;
 			}
-			isTime = false;
+			isDwelling = false;
 		}
 		//上一个
 		public void OnPrevTrigger(){
 			totalTime = 1;
-			isTime = true;
-			isFun = 3;
+			isDwelling = true;
+			dwellAction = 3;
 			Button _previous=previous.transform.GetComponent<Button> ();
 			bar.transform.position = new Vector3 (_previous.transform.position.x, _previous.transform.position.y, _previous.transform.position.z);
 			bar.transform.rotation = _previous.transform.rotation;
@@ -423,13 +423,13 @@ namespace DaltaVia.PlayControl
 				srcMedia.OpenVideoFromFile (MediaPlayer.FileLocation.AbsolutePathOrURL, C.playLists [num - 1], false);
 				this.Invoke("mask",4.0f);
 			}
-			isTime = false;
+			isDwelling = false;
 		}
 		//下一个
 		public void OnNextTrigger(){
 			totalTime = 1;
-			isTime = true;
-			isFun = 4;
+			isDwelling = true;
+			dwellAction = 4;
 			Button _next=next.transform.GetComponent<Button> ();
 			bar.transform.position = new Vector3 (_next.transform.position.x, _next.transform.position.y, _next.transform.position.z);
 			bar.transform.rotation = _next.transform.rotation;
@@ -459,7 +459,7 @@ namespace DaltaVia.PlayControl
 				srcMedia.OpenVideoFromFile (MediaPlayer.FileLocation.AbsolutePathOrURL, C.playLists [num + 1], false);
 				this.Invoke("mask",4.0f);
 			}
-			isTime = false;
+			isDwelling = false;
 		}
 		public void mask(){
 			variable.Sphere.SetActive (false);
@@ -473,20 +473,20 @@ namespace DaltaVia.PlayControl
 			if (text.text != null) {
 				if(variable.isPlay){
 					int length =(int)srcMedia.Control.GetCurrentTimeMs ();
-					int m=length / 1000;
-					int s = m / 60;
-					int h=m - s* 60;
-					text.text = GetType (s) + ":" + GetType (h);
+					int totalSeconds=length / 1000;
+					int minutes = totalSeconds / 60;
+					int seconds=totalSeconds - minutes* 60;
+					text.text = TwoDigits (minutes) + ":" + TwoDigits (seconds);
 				}
 			}
 		}
 		public void UpdateMovieTime(Text text){
 			if (text.text != null) {
 				if(variable.isPlay){
-					totaltime=(int)srcMedia.Info.GetDurationMs () / 1000;
-					int s = totaltime / 60;
-					int h=totaltime - s* 60;
-					text.text = GetType (s) + ":" + GetType (h);
+					durationSeconds=(int)srcMedia.Info.GetDurationMs () / 1000;
+					int minutes = durationSeconds / 60;
+					int seconds=durationSeconds - minutes* 60;
+					text.text = TwoDigits (minutes) + ":" + TwoDigits (seconds);
 				}
 			}
 		}
@@ -508,20 +508,20 @@ namespace DaltaVia.PlayControl
 		}
 		public void OnPlayPanelTrigger(){
 			totalTime = 1;
-			isTime = true;
-			isFun = 1;
+			isDwelling = true;
+			dwellAction = 1;
 			bar.transform.position = new Vector3 (pos.transform.position.x, pos.transform.position.y, pos.transform.position.z);
 			bar.transform.rotation = pos.transform.rotation;
 		}
 		void _OnPlayPanelTrigger(){
-			if (isFlag) {
-				isFlag = false;
+			if (panelHidden) {
+				panelHidden = false;
 				bofangqiCanvas.transform.GetComponent<Canvas> ().enabled = true;
 				bofangqiCanvas.transform.GetComponent<CanvasScaler> ().enabled = true;
 				bofangqiCanvas.transform.GetComponent<GraphicRaycaster> ().enabled = true;
 				aduioFlag = true;
 			} else {
-				isFlag = true;
+				panelHidden = true;
 				bofangqiCanvas.transform.GetComponent<Canvas> ().enabled = false;
 				bofangqiCanvas.transform.GetComponent<CanvasScaler> ().enabled = false;
 				bofangqiCanvas.transform.GetComponent<GraphicRaycaster> ().enabled = false;
@@ -531,10 +531,10 @@ namespace DaltaVia.PlayControl
 		//音量
 		public void OnAudioTrigger(){
 			totalTime = 1;
-			isTime = true;
-			isFun = 2;
-			bar.transform.position = new Vector3 (vodioSound.transform.position.x, vodioSound.transform.position.y, vodioSound.transform.position.z);
-			bar.transform.rotation = vodioSound.transform.rotation;
+			isDwelling = true;
+			dwellAction = 2;
+			bar.transform.position = new Vector3 (soundButton.transform.position.x, soundButton.transform.position.y, soundButton.transform.position.z);
+			bar.transform.rotation = soundButton.transform.rotation;
 
 		}
 		//显示10个音量值
@@ -558,26 +558,26 @@ namespace DaltaVia.PlayControl
 				volumeGroup.transform.GetComponent<Canvas> ().enabled=false;
 				aduioFlag = true;
 			}
-			isTime = false;
+			isDwelling = false;
 
 
 		}
 		//设置音量
 		public void OnSetVolumeTrigger(int num){
 			for(int i=1;i<=num;i++){
-				GameObject vodioSound = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
+				GameObject volumeButton = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
 				myColor.normalColor =Color.red;
 				myColor.colorMultiplier=1;
-				vodioSound.transform.GetComponent<Button> ().colors = myColor;
+				volumeButton.transform.GetComponent<Button> ().colors = myColor;
 			}
 			if (num == 1) {
 				num = 0;
 			}
 			for (int i=num+1; i<=10; i++) {
-				GameObject vodioSound = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
+				GameObject volumeButton = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
 				myColor.normalColor =Color.white;
 				myColor.colorMultiplier=1;
-				vodioSound.transform.GetComponent<Button> ().colors = myColor;
+				volumeButton.transform.GetComponent<Button> ().colors = myColor;
 			}
 
 			DaltaVia.config.variable.volumeNum = num;
@@ -588,12 +588,12 @@ namespace DaltaVia.PlayControl
 		public void SetVolumeShow(bool flag){
 
 			for (int i = 1; i < 11; i++) {
-				GameObject vodioSound = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
+				GameObject volumeButton = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
 
 				if(flag ){
-					vodioSound.transform.GetComponent<Image> ().enabled=true;
+					volumeButton.transform.GetComponent<Image> ().enabled=true;
 				}else{
-					vodioSound.transform.GetComponent<Image> ().enabled=false;
+					volumeButton.transform.GetComponent<Image> ().enabled=false;
 				}
 			}
 		}
@@ -602,8 +602,8 @@ namespace DaltaVia.PlayControl
 		//退出
 		public void OnExitTrigger(){
 			totalTime = 1;
-			isTime = true;
-			isFun = 6;
+			isDwelling = true;
+			dwellAction = 6;
 			bar.transform.position = new Vector3 (exit.transform.position.x, exit.transform.position.y, exit.transform.position.z);
 			bar.transform.rotation = exit.transform.rotation;
 		}
@@ -617,7 +617,7 @@ namespace DaltaVia.PlayControl
 		}
 		//失去焦点
 		public void OnLoseFocusTrigger(){
-			isTime = false;
+			isDwelling = false;
 			totalTime = 0;
 			currentTime = 0.0f;
 			bar.transform.GetComponent<Image> ().fillAmount = 0.0f;
@@ -654,8 +654,8 @@ namespace DaltaVia.PlayControl
 		//事件响应之后进行动画处理
 		public void OnTimeBlock(int t){
 			totalTime = 1;
-			isTime = true;
-			isFun = 7;
+			isDwelling = true;
+			dwellAction = 7;
 			timeBlock = t;
 			GameObject time=GameObject.Find("/PlayControllerCanvas/bofangqiCanvas/timeBlock/tBlock_"+t+"").gameObject;
 			bar.transform.position = new Vector3 (time.transform.position.x, time.transform.position.y, time.transform.position.z);
@@ -673,7 +673,7 @@ namespace DaltaVia.PlayControl
 		void volumeColor(int num){
 			for(int i=1;i<=num;i++){
 				
-				GameObject vodioSound = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
+				GameObject volumeButton = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
 				GameObject vodioSound1 = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
 				vodioSound1.transform.GetComponent<Image> ().color = Color.gray;
 				myColor.normalColor = Color.gray;
@@ -681,7 +681,7 @@ namespace DaltaVia.PlayControl
 				myColor.pressedColor = Color.white;
 				myColor.disabledColor = Color.white;
 				myColor.colorMultiplier = 1;
-				vodioSound.transform.GetComponent<Button> ().colors = myColor;
+				volumeButton.transform.GetComponent<Button> ().colors = myColor;
 			}
 
 		}
@@ -689,7 +689,7 @@ namespace DaltaVia.PlayControl
 		/// <summary>
 		/// Pads to two digits, so 5 becomes "05". Values of 100 or more print in full.
 		/// </summary>
-		private static string GetType(int time){
+		private static string TwoDigits(int time){
 			return time < 10 ? "0" + time : time.ToString ();
 		}
 			
@@ -806,7 +806,7 @@ namespace DaltaVia.PlayControl
 					shareFull.SetActive (true);
 				}
 			}
-			isTime = false;
+			isDwelling = false;
 			SetPlayIndexToAndroid ();
 			PlayEvent ();
 			IsCollect ();
