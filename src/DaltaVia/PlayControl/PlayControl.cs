@@ -257,11 +257,10 @@ namespace DaltaVia.PlayControl
 				// remembered so OnVideoSeekSlider can tell this update apart from a user drag. For
 				// example, 30000 ms of 120000 ms gives 0.25.
 				if (srcMedia && srcMedia.Info != null && srcMedia.Info.GetDurationMs () > 0f) {
-					float a = srcMedia.Control.GetCurrentTimeMs ();
-					float b = a / srcMedia.Info.GetDurationMs ();
+					float fraction = srcMedia.Control.GetCurrentTimeMs () / srcMedia.Info.GetDurationMs ();
 
-					_setVideoSeekSliderValue= b;
-					sliderFull.value = b;
+					_setVideoSeekSliderValue= fraction;
+					sliderFull.value = fraction;
 
 
 				}
@@ -269,8 +268,7 @@ namespace DaltaVia.PlayControl
 
 
 			// Escape, which is the Android back key, quits the app in either mode.
-			var QUITFULLSCREEN = KeyCode.Escape;
-			if (Input.GetKey (QUITFULLSCREEN))
+			if (Input.GetKey (KeyCode.Escape))
 				Application.Quit ();
 
 
@@ -545,14 +543,10 @@ namespace DaltaVia.PlayControl
 				myColor.normalColor =Color.red;
 				myColor.colorMultiplier=1;
 
-
-				ColorBlock _color=new ColorBlock();
-				_color.normalColor =Color.white;
-				_color.colorMultiplier=5;
-				volumeSet = DaltaVia.config.variable.volumeNum * 0.1f;
+				volumeSet = variable.volumeNum * 0.1f;
 
 				srcMedia.Control.SetVolume (volumeSet);
-				OnSetVolumeTrigger (DaltaVia.config.variable.volumeNum);
+				OnSetVolumeTrigger (variable.volumeNum);
 			} else {
 
 				volumeGroup.transform.GetComponent<Canvas> ().enabled=false;
@@ -580,7 +574,7 @@ namespace DaltaVia.PlayControl
 				volumeButton.transform.GetComponent<Button> ().colors = myColor;
 			}
 
-			DaltaVia.config.variable.volumeNum = num;
+			variable.volumeNum = num;
 			volumeSet=(float)(num * 0.1);
 			srcMedia.Control.SetVolume (volumeSet);
 
@@ -636,7 +630,7 @@ namespace DaltaVia.PlayControl
 				title.color=new Color (195/255f, 195/255f, 195/255f);
 			} else {
 				title.fontSize = 11;
-				title.color=new Color (255, 255, 255);
+				title.color=Color.white;
 			}
 		}
 		//隐藏提示信息
@@ -663,9 +657,7 @@ namespace DaltaVia.PlayControl
 		}
 		void _OnTimeBlock(){
 			// For example, with t = 5 and a duration of 110000 ms, the seek goes to 50000 ms.
-			float m=(float)this.timeBlock/11;
-			float k=m*srcMedia.Info.GetDurationMs ();
-			srcMedia.Control.Seek (k);
+			srcMedia.Control.Seek ((float)timeBlock/11*srcMedia.Info.GetDurationMs ());
 		}
 
 
@@ -674,8 +666,7 @@ namespace DaltaVia.PlayControl
 			for(int i=1;i<=num;i++){
 				
 				GameObject volumeButton = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
-				GameObject vodioSound1 = GameObject.Find ("/PlayControllerCanvas/bofangqiCanvas/Volume-group/Button-volume"+i+"").gameObject;
-				vodioSound1.transform.GetComponent<Image> ().color = Color.gray;
+				volumeButton.transform.GetComponent<Image> ().color = Color.gray;
 				myColor.normalColor = Color.gray;
 				myColor.highlightedColor = Color.white;
 				myColor.pressedColor = Color.white;
@@ -703,7 +694,6 @@ namespace DaltaVia.PlayControl
 			for (int i = 0; i <= len; i++) {
 				if (args [i] == val) {
 					result = i;
-				} else {
 				}
 			}
 			return result;
@@ -999,10 +989,9 @@ namespace DaltaVia.PlayControl
 		/// </summary>
 		public void SetPlayIndexToAndroid(){
 			int index =FindKey(srcMedia.m_VideoPath,C.playLists);
-			string _index = index.ToString ();
 			AndroidJavaClass jcl = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject jo = jcl.GetStatic<AndroidJavaObject>("currentActivity");
-			jo.Call("setPlayIndex",_index);
+			jo.Call("setPlayIndex",index.ToString ());
 		}
 		public void share(){
 			AndroidJavaClass jcl = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
