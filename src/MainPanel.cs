@@ -204,13 +204,13 @@ public abstract class MainPanel : BasePanel {
     }
 
     /// <summary>
-    /// Returns the index before (flag true) or after (flag false) the current one, clamped to the
+    /// Returns the index before the current one when previous is true, else the one after, clamped to the
     /// list bounds; with an index of 0, true still gives 0.
     /// </summary>
-    protected int TitleIndex(bool flag) {
+    protected int TitleIndex(bool previous) {
         int nowIndex = Singleton<PlayService>.Instance.videoSourceIndex;
         int listSize = Singleton<PlayService>.Instance.videoSource.Count;
-        if (flag) {
+        if (previous) {
             if (nowIndex > 0) {
                 nowIndex--;
             }
@@ -271,7 +271,7 @@ public abstract class MainPanel : BasePanel {
 
     }
 
-    protected abstract void ShowTitle(bool flag);
+    protected abstract void ShowTitle(bool previous);
 }
 
 
@@ -294,7 +294,7 @@ public class NormalMainPanel : MainPanel {
     protected Button textTitle;
     protected bool wasPlayingOnScrub = false;
     protected Image btnLikeImage;
-    protected Image btnshareImage;
+    protected Image btnShareImage;
 
 
     protected override void Init() {
@@ -307,7 +307,7 @@ public class NormalMainPanel : MainPanel {
         btnLike = transform.Find("btnLike").gameObject.GetComponent<Button>();
         btnLikeImage = transform.Find("btnLike").gameObject.GetComponent<Image>();
         btnShare = transform.Find("btnShare").gameObject.GetComponent<Button>();
-        btnshareImage = transform.Find("btnShare").gameObject.GetComponent<Image>();
+        btnShareImage = transform.Find("btnShare").gameObject.GetComponent<Image>();
 
         btnFullToVRObj = transform.Find("btnFullToVR").gameObject;
         dragWatchObj = transform.Find("dragWatch").gameObject;
@@ -325,10 +325,10 @@ public class NormalMainPanel : MainPanel {
         } else {
             dragWatchObj.SetActive(true);
             Singleton<GazeService>.Instance.gvrHead.gameObject.SetActive(true);
-            Color Recitale = Color.red;
+            Color reticleColor = Color.red;
             Singleton<GazeService>.Instance.gvrCameraSD.enabled = true;
-            Recitale.a = 0;
-            Singleton<GazeService>.Instance.gvrReticleMR.material.color = Recitale;
+            reticleColor.a = 0;
+            Singleton<GazeService>.Instance.gvrReticleMR.material.color = reticleColor;
         }
 
         // These coroutines are started by name, so the method names must stay as they are.
@@ -446,8 +446,8 @@ public class NormalMainPanel : MainPanel {
         }
     }
 
-    protected override void ShowTitle(bool flag) {
-        int playIndex = TitleIndex(flag);
+    protected override void ShowTitle(bool previous) {
+        int playIndex = TitleIndex(previous);
         // The title shown is predicted from the current index before the service moves to the next
         // video.
         normalTitle.text = Singleton<PlayService>.Instance.videoSource[playIndex]["title"].ToString();

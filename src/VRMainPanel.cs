@@ -64,8 +64,8 @@ public class VRMainPanel : MainPanel {
         yield return SeekVideo();
     }
 
-    protected override void ShowTitle(bool flag) {
-        vrTitle.text = Singleton<PlayService>.Instance.videoSource[TitleIndex(flag)]["title"].ToString();
+    protected override void ShowTitle(bool previous) {
+        vrTitle.text = Singleton<PlayService>.Instance.videoSource[TitleIndex(previous)]["title"].ToString();
         Singleton<VRApp>.Instance.VRPlayerTitle.GetComponent<Canvas>().enabled = true;
     }
 
