@@ -49,9 +49,9 @@ public class VRMainPanel : MainPanel {
     }
 
     // The coming title is shown before the index moves.
-    private IEnumerator ChangeVideo(bool prev) {
-        ShowTitle(prev);
-        yield return prev ? PrevVideo() : NextVideo();
+    private IEnumerator ChangeVideo(bool previous) {
+        ShowTitle(previous);
+        yield return previous ? PrevVideo() : NextVideo();
     }
 
     private IEnumerator SetSoundBlock(int i) {
